@@ -1,4 +1,6 @@
+using System;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace Common
 {
@@ -6,11 +8,16 @@ namespace Common
     public class DESEncrypt
     {
         /// <summary>
+        /// 默认密钥
+        /// </summary>
+        private const string DefaultKey = "Common";
+
+        /// <summary>
         /// Text made by this overload must be decrypted with the one-argument Decrypt.
         /// </summary>
         public static string Encrypt(string Text)
         {
-            return null;
+            return Encrypt(Text, DefaultKey);
         }
 
         /// <summary>
@@ -18,17 +25,42 @@ namespace Common
         /// </summary>
         public static string Encrypt(string Text, string sKey)
         {
-            return null;
+            using (DES des = CreateDES(sKey))
+            {
+                byte[] input = Encoding.UTF8.GetBytes(Text);
+                return Convert.ToBase64String(des.CreateEncryptor().TransformFinalBlock(input, 0, input.Length));
+            }
         }
 
         public static string Decrypt(string Text)
         {
-            return null;
+            return Decrypt(Text, DefaultKey);
         }
 
         public static string Decrypt(string Text, string sKey)
         {
-            return null;
+            using (DES des = CreateDES(sKey))
+            {
+                byte[] input = Convert.FromBase64String(Text);
+                return Encoding.UTF8.GetString(des.CreateDecryptor().TransformFinalBlock(input, 0, input.Length));
+            }
+        }
+
+        /// <summary>
+        /// 由密钥的MD5前8字节生成DES的Key和IV
+        /// </summary>
+        private static DES CreateDES(string sKey)
+        {
+            DES des = DES.Create();
+            using (MD5 md5 = MD5.Create())
+            {
+                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(sKey));
+                byte[] key = new byte[8];
+                Array.Copy(hash, key, 8);
+                des.Key = key;
+                des.IV = key;
+            }
+            return des;
         }
     }
     #endregion

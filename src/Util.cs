@@ -1,5 +1,12 @@
 using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using System.Collections.Specialized;
 using System.Net.Mail;
@@ -10,6 +17,7 @@ using System.Data.OleDb;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using HtmlAgilityPack;
+using System.Web;
 using System.Web.Security;
 
 
@@ -82,11 +90,8 @@ namespace Common
             }
 
             url = url.Substring(index + 1);
-            // A '?' with nothing after it sets nvc to null instead of leaving it empty, so callers
-            // must check for both null and an empty collection.
             if (url.Length == 0)
             {
-                nvc = null;
                 return;
             }
             string[] args = url.Split('&');
@@ -114,32 +119,40 @@ namespace Common
         #region ToDBC
         public static string ToDBC(string input)
         {
-            return null;
+            char[] c = input.ToCharArray();
+            for (int i = 0; i < c.Length; i++)
+            {
+                if (c[i] == '\u3000')
+                    c[i] = ' ';
+                else if (c[i] >= '\uFF01' && c[i] <= '\uFF5E')
+                    c[i] = (char)(c[i] - 0xFEE0);
+            }
+            return new string(c);
         }
         #endregion
 
         #region 正则表达式验证 整数
         public static bool RegexInteger(string IInteger)
         {
-            return true;
+            return Regex.IsMatch(IInteger, @"^[+-]?[0-9]+$");
         }
         #endregion
 
         #region 正则表达式验证 小数
         public static bool RegexDecimal(string IInteger)
         {
-            return true;
+            return Regex.IsMatch(IInteger, @"^[+-]?[0-9]+(\.[0-9]+)?$");
         }
         #endregion
 
         #region 邮箱验证
         public static bool IsEmail(string email)
         {
-            return true;
+            return Regex.IsMatch(email, @"^[\w.+-]+@[\w-]+(\.[\w-]+)*\.[A-Za-z]{2,}$");
         }
         public static bool IsQQEmail(string email)
         {
-            return true;
+            return Regex.IsMatch(email, @"^[\w.+-]+@qq\.com$", RegexOptions.IgnoreCase);
         }
 
         #endregion
@@ -147,7 +160,7 @@ namespace Common
         #region 检验IP
         public static bool IsIP(string IP)
         {
-            return true;
+            return Regex.IsMatch(IP, @"^((25[0-5]|2[0-4][0-9]|1[0-9][0-9]|[1-9]?[0-9])\.){3}(25[0-5]|2[0-4][0-9]|1[0-9][0-9]|[1-9]?[0-9])$");
         }
         #endregion
 
@@ -157,7 +170,20 @@ namespace Common
         /// </summary>
         public static bool SmtpSendMail(string mailto, string mailfrom, string subject, string body, string user, string pwd, string host, int port = 25)
         {
-            return true;
+            try
+            {
+                using (MailMessage message = new MailMessage(mailfrom, mailto, subject, body))
+                using (SmtpClient client = new SmtpClient(host, port))
+                {
+                    client.Credentials = new NetworkCredential(user, pwd);
+                    client.Send(message);
+                }
+                return true;
+            }
+            catch (SmtpException)
+            {
+                return false;
+            }
         }
 
         #endregion
@@ -165,22 +191,69 @@ namespace Common
         #region 请求网页
         public static string HttpPost(string url, string param, int timeout)
         {
-            return null;
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.Timeout = timeout;
+            byte[] data = Encoding.UTF8.GetBytes(param);
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            return ReadResponse(request, Encoding.UTF8);
         }
 
         public static string HttpGet(string url, int timeout, System.Text.Encoding encode)
         {
-            return null;
+            WebRequest request = WebRequest.Create(url);
+            request.Timeout = timeout;
+            return ReadResponse(request, encode);
+        }
+
+        /// <summary>
+        /// 按指定编码读取响应内容
+        /// </summary>
+        private static string ReadResponse(WebRequest request, Encoding encode)
+        {
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), encode))
+            {
+                return reader.ReadToEnd();
+            }
         }
         #endregion
 
+        /// <summary>
+        /// 读取appSettings中key的值并解密；path为空时读取本程序的配置文件
+        /// </summary>
         public static string GetConfigDecrypt(string key, string path = "")
         {
-            return null;
+            if (string.IsNullOrEmpty(path))
+                path = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            return DESEncrypt.Decrypt(OpenConfig(path).AppSettings.Settings[key].Value);
         }
 
+        /// <summary>
+        /// 修改（或添加）本程序配置文件appSettings中的key并保存
+        /// </summary>
         public static void UpdateAppSetting(string key, string value)
         {
+            Configuration config = OpenConfig(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            if (config.AppSettings.Settings[key] == null)
+                config.AppSettings.Settings.Add(key, value);
+            else
+                config.AppSettings.Settings[key].Value = value;
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+
+        /// <summary>
+        /// 打开path处的配置文件（每次从文件读取）
+        /// </summary>
+        private static Configuration OpenConfig(string path)
+        {
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = path };
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
         }
 
 
@@ -190,57 +263,101 @@ namespace Common
         /// </summary>
         public static string UrlEncode(string str, string encoding = "utf-8")
         {
-            return null;
+            return HttpUtility.UrlEncode(str, Encoding.GetEncoding(encoding));
         }
         #endregion
 
         #region Url解码
         public static string UrlDecode(string str)
         {
-            return null;
+            return HttpUtility.UrlDecode(str);
         }
         #endregion
 
         #region 获取机器信息
+        /// <summary>
+        /// 由CPU、硬盘、BIOS序列号和MAC地址的MD5生成本机标识
+        /// </summary>
         public static string GetMachineID()
         {
-            return null;
+            using (MD5 md5 = MD5.Create())
+            {
+                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(GetCpuid() + GetHDid() + GetBIOSInfo() + GetMac()));
+                return BitConverter.ToString(hash).Replace("-", "");
+            }
         }
 
         public static string GetCpuid()
         {
-            return null;
+            return GetWmiValue("Win32_Processor", "ProcessorId");
         }
 
         public static string GetMac()
         {
+            foreach (NetworkInterface adapter in GetAdapters())
+                return adapter.GetPhysicalAddress().ToString();
             return null;
         }
 
         public static string GetHDid()
         {
-            return null;
+            return GetWmiValue("Win32_DiskDrive", "SerialNumber");
         }
 
         public static string GetBIOSInfo()
         {
-            return null;
+            return GetWmiValue("Win32_BIOS", "SerialNumber");
         }
 
         public static string GetIEVersion()
         {
-            return null;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer"))
+            {
+                return key == null ? null : (string)(key.GetValue("svcVersion") ?? key.GetValue("Version"));
+            }
         }
 
         public static string GetIP()
         {
+            foreach (NetworkInterface adapter in GetAdapters())
+                foreach (UnicastIPAddressInformation address in adapter.GetIPProperties().UnicastAddresses)
+                    if (address.Address.AddressFamily == AddressFamily.InterNetwork)
+                        return address.Address.ToString();
             return null;
+        }
+
+        /// <summary>
+        /// 第一个WMI类实例的属性值
+        /// </summary>
+        private static string GetWmiValue(string wmiClass, string property)
+        {
+            using (ManagementClass mc = new ManagementClass(wmiClass))
+            {
+                foreach (ManagementObject mo in mc.GetInstances())
+                    return mo[property]?.ToString();
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 已启用的非回环网卡
+        /// </summary>
+        private static System.Collections.Generic.IEnumerable<NetworkInterface> GetAdapters()
+        {
+            foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
+                if (adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                    yield return adapter;
         }
         #endregion
 
         #region windows命令
         public static void RunCmd(string cmd)
         {
+            ProcessStartInfo info = new ProcessStartInfo("cmd.exe", "/c " + cmd) { UseShellExecute = false, CreateNoWindow = true };
+            using (Process process = Process.Start(info))
+            {
+                process.WaitForExit();
+            }
         }
         #endregion
     }

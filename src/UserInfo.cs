@@ -1,0 +1,9 @@
+namespace Common
+{
+    /// <summary>
+    /// 登录用户信息
+    /// </summary>
+    public class UserInfo
+    {
+    }
+}
