@@ -46,19 +46,19 @@ namespace Common
         /// byte数组转结构体
         /// </summary>
         /// <param name="bytes">byte数组</param>
-        /// <param name="strcutType">结构体类型</param>
+        /// <param name="structType">结构体类型</param>
         /// <returns></returns>
-        public static object BytesToStruct(byte[] bytes, Type strcutType)
+        public static object BytesToStruct(byte[] bytes, Type structType)
         {
             // The size comes from the type's marshaled layout, so any bytes past rawSize are
             // ignored.
-            int rawSize = System.Runtime.InteropServices.Marshal.SizeOf(strcutType);
+            int rawSize = System.Runtime.InteropServices.Marshal.SizeOf(structType);
             // Input shorter than the structure returns null instead of reading past the array.
             if (rawSize > bytes.Length)
                 return null;
             IntPtr buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(rawSize);
             System.Runtime.InteropServices.Marshal.Copy(bytes, 0, buffer, rawSize);
-            object retobj = System.Runtime.InteropServices.Marshal.PtrToStructure(buffer, strcutType);
+            object retobj = System.Runtime.InteropServices.Marshal.PtrToStructure(buffer, structType);
             // The buffer is freed only after PtrToStructure has copied its contents into the
             // managed object.
             System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
