@@ -74,10 +74,10 @@ namespace Common
             byte[] arrbytes = null;
             try
             {
-                var bf = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
+                var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
                 using (MemoryStream stream = new MemoryStream())
                 {
-                    bf.WriteObject(stream, obj);
+                    serializer.WriteObject(stream, obj);
                     stream.Seek(0, SeekOrigin.Begin);
                     arrbytes = stream.ToArray();
                 }
@@ -99,10 +99,10 @@ namespace Common
             byte[] arrbytes = null;
             try
             {
-                var bf = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
+                var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
                 using (MemoryStream stream = new MemoryStream())
                 {
-                    bf.WriteObject(stream, obj);
+                    serializer.WriteObject(stream, obj);
                     stream.Seek(0, SeekOrigin.Begin);
                     arrbytes = stream.ToArray();
                 }
@@ -133,10 +133,10 @@ namespace Common
             T t = default(T);
             try
             {
-                var bf = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
+                var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
                 using (MemoryStream stream = new MemoryStream(arrBytes))
                 {
-                    t = (T)bf.ReadObject(stream);
+                    t = (T)serializer.ReadObject(stream);
                 }
             }
             catch (Exception ex)
@@ -162,10 +162,10 @@ namespace Common
                         arrBytes = mout.ToArray();
                     }
                 }
-                var bf = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
+                var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(T));
                 using (MemoryStream stream = new MemoryStream(arrBytes))
                 {
-                    t = (T)bf.ReadObject(stream);
+                    t = (T)serializer.ReadObject(stream);
                 }
             }
             catch (Exception ex)
