@@ -56,7 +56,7 @@ namespace Common
             {
                 byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(sKey));
                 byte[] key = new byte[8];
-                Array.Copy(hash, key, 8);
+                Array.Copy(hash, key, key.Length);
                 des.Key = key;
                 des.IV = key;
             }
